@@ -30,7 +30,7 @@ public class CharacteristicsShop : MonoBehaviour
         {
             // The subscription is only created once data has loaded. AddTo(this) ends it when this
             // object is destroyed.
-            this.OnEnableAsObservable().StartWith().Subscribe(__ =>
+            this.OnEnableAsObservable().StartWith(Unit.Default).Subscribe(__ =>
             {
                 damageCh.RefreshView();
                 structureCh.RefreshView();
