@@ -268,12 +268,7 @@ public class RectTransform : Transform
 
 public class ScriptableObject : Object
 {
-	public static T CreateInstance<T>() where T : ScriptableObject, new()
-	{
-		var o = new T { name = typeof(T).Name };
-		Engine.Fill(o);
-		return o;
-	}
+	public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
 }
 
 public class YieldInstruction { }
