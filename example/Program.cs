@@ -74,7 +74,7 @@ public class Board
 	static JobCard Job(string name, int salary)
 	{
 		var job = Card<JobCard>(name);
-		(job.salary, job.taxes) = (salary, -salary / 5);
+		(job.salary, job.taxes) = (salary, salary / 5);
 		return job;
 	}
 

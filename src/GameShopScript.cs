@@ -302,12 +302,8 @@ public class ShopWithItems : MonoBehaviour
 			{
 				// Shows the held count against the limit, for example "3/5".
 				item.descriptionTxt.text = $"{PlayerPrefs.GetInt(items[index].playerPrefsName)}/{items[index].max}";
-				// Once disabled at the limit, the button is not re-enabled here even if the count
-				// drops.
-				if ( PlayerPrefs.GetInt(items[index].playerPrefsName) >= items[index].max )
-				{
-					item.btn.interactable = false;
-				}
+				// Off at the limit, on again once the count drops.
+				item.btn.interactable = PlayerPrefs.GetInt(items[index].playerPrefsName) < items[index].max;
 			}
 		}	
 	}

@@ -5,13 +5,13 @@ public class TaxesCard : PaydayCard
 {
     public override int moneyOnUserPickup(BasePlayer user)
     {
-        return user.job ? ((JobCard) user.job).taxes : 0;
+        return user.job ? -((JobCard) user.job).taxes : 0;
     }
 
     public override void Use(BasePlayer user)
     {
         SoundController.Play("fine");
-        // Adds the taxes value as stored, so its sign decides the effect.
+        // Pays the job's taxes: the pickup money is their negative.
         user.PlayerMoney.Value += moneyOnUserPickup(user);
     }
 }
