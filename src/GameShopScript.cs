@@ -112,10 +112,10 @@ public class ShopItem : MonoBehaviour
 			    {
 				    delay = 0;
 			    }
-			    var seq = DOTween.Sequence()
-			                     .AppendInterval(delay)
-			                     .Append(transform.DOScale(1f, 0.6f)
-			                     .SetEase(Ease.OutBack));
+			    DOTween.Sequence()
+			           .AppendInterval(delay)
+			           .Append(transform.DOScale(1f, 0.6f)
+			           .SetEase(Ease.OutBack));
 		    } )
 		    .AddTo(this);
 	}
@@ -232,27 +232,24 @@ public class ShopWithItems : MonoBehaviour
 
 		if ( isConsumableShop )
 		{
-			var item = items[num];
 			// The count under playerPrefsName is read here but not written; onBuy is expected to
 			// raise it.
-			if ( PlayerPrefs.GetInt(item.playerPrefsName, 0) >= items[num].max )
+			if ( PlayerPrefs.GetInt(items[num].playerPrefsName, 0) >= items[num].max )
 			{
 				return false;
 			}
 		}
 		Money.Current -= items[num].cost;
 
-		var buyitem = items[num];
-		buyitem.onBuy.Invoke();
+		items[num].onBuy.Invoke();
 		if ( !isConsumableShop )
 		{
 			// Only unlocks are stored as owned; consumables have no owned flag.
 			PlayerPrefs.SetInt( playerPrefsPrefix+num, 1 );
 		}
 		
-		var additem = items[num];
 		// Free items are not sent to analytics and do not trigger the on-buy show.
-		if ( additem.cost > 0 )
+		if ( items[num].cost > 0 )
 		{
 			LANRIDORFlurry.Instance.pSetEventStr( flurryPrefix + " " + items[num].name );
 		}
