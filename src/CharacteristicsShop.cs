@@ -13,13 +13,8 @@ public class CharacteristicsShop : MonoBehaviour
     public Characteristic accelerationCh;
     public Characteristic mobilityCh;
     public UnityEvent onNomoney;
-    void OnEnable()
-    {
-        int select = PlayerPrefs.GetInt("vehicleselected", 0);
-    }
     void Start()
     {
-        int select = PlayerPrefs.GetInt("vehicleselected", 0);
         // All four panels are initialized here, before the load listener is registered, so they
         // are set up before any refresh can run.
         damageCh.Initialize();
