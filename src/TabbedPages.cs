@@ -31,9 +31,8 @@ public class TabbedPages : MonoBehaviour
 
 	void SelectTab( int num )
 	{
-		foreach(var kvp in pages.Enumerated())
+		foreach(var page in pages.Enumerated())
 		{
-			var page = kvp;
 			var ison = page.index == num;
 			// Uses the first Image found under the tab, which may be the tab's own Image.
 			page.item.tab.GetComponentInChildren<Image>().sprite = ison ? tabOn : tabOff;
