@@ -37,7 +37,7 @@ public class LANRIDORGameConfig:MonoBehaviour
 
     void Start()
     {
-        var cs = LANRIDORGameConfig.Instance;
+        _ = Instance;
         // The listener removes itself after the first load, so the sheet is read only once.
         GBNHZinit.AddOnLoadListener(Listener);
     }
